@@ -1,0 +1,222 @@
+using UnityEngine;
+using System.Collections;
+
+
+[RequireComponent (typeof (Rigidbody))]
+[RequireComponent (typeof (CapsuleCollider))]
+public class EmuAI : MonoBehaviour {
+    // Emu Main Speeds
+    public int StretchSpeed = 0;
+    public float WalkSlowSpeed = 0.05F;
+	public float WalkSpeed = 0.5F;
+	public float RunSpeed = 1.5F;
+	public float EmuSpeed = 1.0F;
+	
+	// Emu Physics
+	public float speed = 1.0F;
+	public float gravity = 10.0F;
+	
+	// Emu Threats
+	public System.Single dangerRange = 80.0F;
+	public System.Single MinordangerRange = 120.0F;
+	public Transform PlayerThreat;
+	public Transform CarThreat;
+	private Transform ImmediateThreat;
+	public System.Single LoopTime = 1.0F;
+	
+	// Emu Rotation Speed
+	public System.Single rotationSpeed = 5.0F;
+	private System.Single FlightAngle = 0.0F;
+	
+    // Emu Boundary Things
+    public float maxVelocityChange = 1.0F;
+    private bool grounded = false;
+
+    // Emu Logic
+    public GARROVIAVehicleManager Car;
+
+    void Awake () {
+        // Rotation is frozen so physics contacts cannot tip the emu; only the scripts turn it.
+        rigidbody.freezeRotation = true;
+        // Built-in gravity is off because FixedUpdate applies its own downward force scaled by
+        // mass.
+        rigidbody.useGravity = false;
+		
+        if (!PlayerThreat && GameObject.FindWithTag("Player"))
+			PlayerThreat = GameObject.FindWithTag("Player").transform;
+			
+		if (!CarThreat && GameObject.FindWithTag("Car"))
+			CarThreat = GameObject.FindWithTag("Car").transform;
+			
+		// Car must be assigned in the inspector; Awake reads vehicleActive with no null check.
+		if(Car.vehicleActive == true)
+			ImmediateThreat = CarThreat;
+		else if(Car.vehicleActive == false)
+			ImmediateThreat = PlayerThreat;
+			
+		StartCoroutine(GoBlueyGo());
+    }
+	
+	/// <summary>
+	/// Re-picks the threat every LoopTime seconds and never exits, so each extra call adds another
+	/// loop running alongside the rest.
+	/// </summary>
+	public IEnumerator GoBlueyGo()
+	{
+		while(true)
+		{
+			if(Car.vehicleActive == true)
+				ImmediateThreat = CarThreat;
+			else if(Car.vehicleActive == false)
+				ImmediateThreat = PlayerThreat;
+			
+			yield return new WaitForSeconds(LoopTime);
+		}
+	}
+
+	void FixedUpdate()
+	{
+	   // Steering only happens while touching something; in the air only the gravity force acts.
+	   if (grounded) {
+           // Calculate how fast we should be moving
+		   
+           Vector3 targetVelocity = new Vector3(0, 0, EmuSpeed);
+		
+           targetVelocity = transform.TransformDirection(targetVelocity);
+           targetVelocity *= speed;
+           // Apply a force that attempts to reach our target velocity
+           Vector3 velocity = rigidbody.velocity;
+           // Per-step velocity change is clamped on x and z, e.g. target 1.5 from rest with
+           // maxVelocityChange 1 gives 1 this step and 0.5 the next.
+           Vector3 velocityChange = (targetVelocity - velocity);
+           velocityChange.x = Mathf.Clamp(velocityChange.x, -maxVelocityChange, maxVelocityChange);
+           velocityChange.z = Mathf.Clamp(velocityChange.z, -maxVelocityChange, maxVelocityChange);
+           // Vertical speed is left to the gravity force below.
+           velocityChange.y = 0;
+           rigidbody.AddForce(velocityChange, ForceMode.VelocityChange);
+       }
+	   
+       rigidbody.AddForce (new Vector3 (0, -gravity * GetComponent<Rigidbody>().mass, 0));
+       // Cleared every physics step; OnCollisionStay sets it again before the next FixedUpdate if
+       // contact persists.
+       grounded = false;
+	}
+
+
+
+    void OnCollisionStay () {
+		grounded = true;
+	}
+
+    /// <summary>
+    /// Needs an Animation component on this object or a child; the casts and the lookups would fail
+    /// without one.
+    /// </summary>
+    IEnumerator Start() {
+	
+		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
+		
+		animation.animation.wrapMode = WrapMode.Loop;
+		
+        while (true) {
+			// The distance comes from ImmediateThreat, while the facing direction below is taken
+			// from CarThreat.
+			System.Single distanceFromThreat = Vector3.Distance(ImmediateThreat.transform.position, transform.position);
+			Vector3 ImmediateThreatDirection = CarThreat.transform.position - transform.position * -1;
+			
+			Quaternion targetRotate = Quaternion.LookRotation (ImmediateThreatDirection.normalized);    
+			
+			// Calculate the planned rotations around the Y axis
+			System.Single yRotation = Mathf.Min (rotationSpeed * Time.deltaTime, 1);
+			
+			// Interpolate between current and calculated rotations
+			transform.rotation = Quaternion.Lerp (transform.rotation, targetRotate, yRotation * -1);
+			
+			// The three range checks read the same distance but run one frame apart, and a new
+			// behaviour coroutine starts on each pass without stopping earlier ones.
+			if(distanceFromThreat > MinordangerRange)
+			{
+				StartCoroutine(RelaxBluey());
+			}
+			
+            yield return null;
+			
+			if(distanceFromThreat < MinordangerRange && 
+				distanceFromThreat > dangerRange)
+			{
+				StartCoroutine(KeepYourEyesOpenBluey());
+			}
+			// FlightAngle is set every pass whatever the distance, so by the time RunBluey reads
+			// it the value is 120 after the first loop.
+			FlightAngle = 12;
+			
+			yield return null;
+	
+			if(distanceFromThreat < dangerRange)
+			{
+				StartCoroutine(RunBluey());
+			}
+			FlightAngle = 120;
+			
+			yield return new WaitForSeconds(LoopTime);
+        }
+    }
+
+    public IEnumerator RunBluey() {
+	
+		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
+		System.Single RotationSpeed = 2.0F;
+		
+		Quaternion targetRotate = Quaternion.Euler(0, FlightAngle, 0);
+        transform.rotation = Quaternion.Slerp (transform.rotation, targetRotate, Time.deltaTime * RotationSpeed);
+		
+		// Speeds are negated, so a positive RunSpeed moves the emu along its local -z.
+		EmuSpeed = RunSpeed * -1;
+		
+		animation.animation.CrossFade("Run", Random.Range(0.5F, 0.8F));
+		
+        // Running lasts between 0.1 and 6 times the Run clip length.
+        yield return new WaitForSeconds(animation.animation["Run"].length  * Random.Range(0.1F, 6.0F));
+		Debug.Log("Run");
+		
+		yield return null;
+		// Every finished run starts another GoBlueyGo loop.
+		StartCoroutine(GoBlueyGo());
+	}
+
+    public IEnumerator KeepYourEyesOpenBluey() {
+	
+		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
+		
+		FlightAngle = 180;
+		EmuSpeed = WalkSlowSpeed * -1;
+		
+		animation.animation.CrossFade("CautiousWalk", Random.Range(0.5F, 2.5F));
+		
+        yield return new WaitForSeconds(animation.animation["CautiousWalk"].length);
+		// StretchSpeed of 0 makes the emu stand still during the stretch.
+		EmuSpeed = StretchSpeed;
+		
+		Debug.Log("CautiousWalk");
+		
+		animation.animation.CrossFade("Stretch", 0.2F);
+		
+        yield return new WaitForSeconds(animation.animation["Stretch"].length);
+		Debug.Log("Stretch");
+		
+		// Like RunBluey, this adds another threat-refresh loop each time it finishes.
+		StartCoroutine(GoBlueyGo());
+    }
+	
+    public IEnumerator RelaxBluey() {
+	
+		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
+		
+		EmuSpeed = WalkSpeed * -1;
+		
+		animation.animation.CrossFade("Walk", Random.Range(0.5F, 2.5F)); 
+		
+        yield return new WaitForSeconds(animation.animation["Walk"].length);
+		Debug.Log("Walk");
+    }
+}
