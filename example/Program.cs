@@ -13,21 +13,23 @@ public static class Program
 		Level.Register();
 		Application.LoadLevel( args.Length > 0 ? int.Parse( args[ 0 ] ) : 0 );
 		PlayerLoop.Frame();
-		string screen = ScreenShows(), line;
-		Console.WriteLine( screen );
-		while ( !Application.quit && ( line = Console.ReadLine() ) != null )
+		string screen = null, line = null;
+		do
 		{
 			try
 			{
-				RunLine( line );
+				if ( line != null )
+					RunLine( line );
 			}
 			catch ( Exception e )
 			{
 				Console.WriteLine( "error: " + ( e.InnerException ?? e ).Message );
 			}
-			if ( ScreenShows() != screen )
-				Console.WriteLine( screen = ScreenShows() );
+			string now = ScreenShows();
+			if ( now != screen )
+				Console.WriteLine( screen = now );
 		}
+		while ( !Application.quit && ( line = Console.ReadLine() ) != null );
 	}
 
 	static void RunLine( string line )

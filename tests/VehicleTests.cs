@@ -79,15 +79,25 @@ public class VehicleTests : LevelTest
 		Assert.Equal( 350, steeringWheel.eulerAngles.y, 3 );
 	}
 
-	[Fact]
-	public void StuckCarIsResetToItsStart()
+	// The car off its start pose and turned, its wheels as the host sets them.
+	static GameObject LoadMovedCar( float rpm, bool grounded )
 	{
 		Load( 0 );
 		GameObject car = Find( "Car" );
 		foreach ( WheelCollider wheel in car.transform.GetComponentsInChildren( typeof( WheelCollider ) ) )
-			wheel.rpm = 20;
+		{
+			wheel.rpm = rpm;
+			wheel.isGrounded = grounded;
+		}
 		car.transform.position = new Vector3( 5, 0, 7 );
 		car.transform.rotation = Quaternion.Euler( 0, 30, 0 );
+		return car;
+	}
+
+	[Fact]
+	public void StuckCarIsResetToItsStart()
+	{
+		GameObject car = LoadMovedCar( 20, true );
 		Frames( 245 );
 		Near( new Vector3( 5, 0, 7 ), car.transform.position );
 		Frames( 10 );
@@ -99,13 +109,8 @@ public class VehicleTests : LevelTest
 	[Fact]
 	public void AirborneCarIsResetAndOneWithoutAStartIsLiftedLevel()
 	{
-		Load( 0 );
-		GameObject car = Find( "Car" );
-		foreach ( WheelCollider wheel in car.transform.GetComponentsInChildren( typeof( WheelCollider ) ) )
-			wheel.isGrounded = false;
+		GameObject car = LoadMovedCar( 0, false );
 		car.GetComponent<RestartWhenStuck>().startPosition = null;
-		car.transform.position = new Vector3( 5, 0, 7 );
-		car.transform.rotation = Quaternion.Euler( 0, 30, 0 );
 		Frames( 255 );
 		Assert.InRange( car.transform.position.y, 2.9f, 3 );
 		Near( new Vector3( 5, 0, 7 ), new Vector3( car.transform.position.x, 0, car.transform.position.z ) );
@@ -115,10 +120,7 @@ public class VehicleTests : LevelTest
 	[Fact]
 	public void MovingCarIsNotReset()
 	{
-		Load( 0 );
-		GameObject car = Find( "Car" );
-		foreach ( WheelCollider wheel in car.transform.GetComponentsInChildren( typeof( WheelCollider ) ) )
-			wheel.rpm = 20;
+		GameObject car = LoadMovedCar( 20, true );
 		car.rigidbody.velocity = new Vector3( 0, 0, 10 );
 		Frames( 300 );
 		Assert.True( car.transform.position.z > 50 );
