@@ -12,7 +12,7 @@ namespace UnityEngine
 		// The enabled cameras on active objects, which render.
 		public static Camera[] allCameras
 		{
-			get { return PlayerLoop.objects.Where( o => o.active ).SelectMany( o => o.components.OfType<Camera>() ).Where( c => c.enabled ).ToArray(); }
+			get { return PlayerLoop.Active<Camera>().Where( c => c.enabled ).ToArray(); }
 		}
 
 		public static Camera main { get { return allCameras.FirstOrDefault( c => c.CompareTag( "MainCamera" ) ); } }

@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		internal static void Step()
 		{
-			foreach ( Rigidbody body in PlayerLoop.objects.Where( o => o.active ).Select( o => o.rigidbody ).Where( b => b && !b.isKinematic ).ToArray() )
+			foreach ( Rigidbody body in PlayerLoop.Active<Rigidbody>().Where( b => !b.isKinematic ) )
 			{
 				if ( body.useGravity )
 					body.velocity += gravity * Time.deltaTime;

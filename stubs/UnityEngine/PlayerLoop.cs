@@ -39,13 +39,13 @@ namespace UnityEngine
 		{
 			Time.time = frameCount++ * Time.deltaTime;
 			// Awake of every new component first, then Start and Main of the enabled ones.
-			MonoBehaviour[] fresh = Behaviours().Where( b => !b.awoken ).ToArray();
+			MonoBehaviour[] fresh = Active<MonoBehaviour>().Where( b => !b.awoken ).ToArray();
 			foreach ( MonoBehaviour behaviour in fresh )
 			{
 				behaviour.awoken = true;
 				Call( behaviour, "Awake" );
 			}
-			foreach ( MonoBehaviour behaviour in Behaviours().Where( b => b.enabled && !b.started ) )
+			foreach ( MonoBehaviour behaviour in Active<MonoBehaviour>().Where( b => b.enabled && !b.started ) )
 			{
 				behaviour.started = true;
 				Call( behaviour, "Start" );
@@ -74,14 +74,15 @@ namespace UnityEngine
 			Input.previous = new HashSet<string>( Input.keys );
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours()
+		// The components of a type on active objects, as a copy that the caller may change the scene under.
+		internal static T[] Active<T>() where T : Component
 		{
-			return objects.Where( o => o.active ).SelectMany( o => o.components.OfType<MonoBehaviour>() ).ToArray();
+			return objects.Where( o => o.active ).SelectMany( o => o.components.OfType<T>() ).ToArray();
 		}
 
 		static void Each( string message )
 		{
-			foreach ( MonoBehaviour behaviour in Behaviours() )
+			foreach ( MonoBehaviour behaviour in Active<MonoBehaviour>() )
 				if ( behaviour.enabled && behaviour.gameObject.active && behaviour )
 					Call( behaviour, message );
 		}
