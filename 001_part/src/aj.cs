@@ -20,7 +20,7 @@ public class aj : MonoBehaviour
 		var rigidbody = this.Car.gameObject.GetComponent(typeof(Rigidbody));
 		rigidbody.rigidbody.Sleep();
 	}
-	public void OnTriggerEnter(object @object)
+	public void OnTriggerEnter(Collider @object)
 	{
 		// Only objects tagged Player toggle the prompt; other colliders are ignored.
 		if(((Component)@object).transform.CompareTag("Player"))
@@ -29,7 +29,7 @@ public class aj : MonoBehaviour
 			instructions.active = true;
 		}
 	}
-	public void OnTriggerExit(object @object)
+	public void OnTriggerExit(Collider @object)
 	{
 		if(((Component)@object).transform.CompareTag("Player"))
 		{

@@ -82,10 +82,10 @@ namespace UnityEngine
 				child.gameObject.SetActiveRecursively( state );
 		}
 
-		public void SendMessage( string methodName, object value )
+		public void SendMessage( string methodName, object value, Type parameterType = null )
 		{
 			foreach ( MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray() )
-				PlayerLoop.Call( behaviour, methodName, value );
+				PlayerLoop.Call( behaviour, methodName, value, parameterType );
 		}
 
 		public static GameObject FindWithTag( string tag ) { return PlayerLoop.objects.Find( o => o.active && o.tag == tag ); }

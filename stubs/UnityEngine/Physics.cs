@@ -112,16 +112,16 @@ namespace UnityEngine
 			Collider a = target.GetComponent<Collider>(), b = other.GetComponent<Collider>();
 			if ( a.isTrigger || b.isTrigger )
 			{
-				target.SendMessage( begins ? "OnTriggerEnter" : "OnTriggerExit", b );
-				other.SendMessage( begins ? "OnTriggerEnter" : "OnTriggerExit", a );
+				target.SendMessage( begins ? "OnTriggerEnter" : "OnTriggerExit", b, typeof( Collider ) );
+				other.SendMessage( begins ? "OnTriggerEnter" : "OnTriggerExit", a, typeof( Collider ) );
 				return;
 			}
-			target.SendMessage( begins ? "OnCollisionEnter" : "OnCollisionExit", new Collision( other ) );
-			other.SendMessage( begins ? "OnCollisionEnter" : "OnCollisionExit", new Collision( target ) );
+			target.SendMessage( begins ? "OnCollisionEnter" : "OnCollisionExit", new Collision( other ), typeof( Collision ) );
+			other.SendMessage( begins ? "OnCollisionEnter" : "OnCollisionExit", new Collision( target ), typeof( Collision ) );
 			if ( begins && a is CharacterController )
-				target.SendMessage( "OnControllerColliderHit", new ControllerColliderHit( other ) );
+				target.SendMessage( "OnControllerColliderHit", new ControllerColliderHit( other ), typeof( ControllerColliderHit ) );
 			if ( begins && b is CharacterController )
-				other.SendMessage( "OnControllerColliderHit", new ControllerColliderHit( target ) );
+				other.SendMessage( "OnControllerColliderHit", new ControllerColliderHit( target ), typeof( ControllerColliderHit ) );
 		}
 	}
 }

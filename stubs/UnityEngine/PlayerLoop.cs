@@ -88,11 +88,17 @@ namespace UnityEngine
 		}
 
 		// Messages are found by name, with no or one parameter; one that returns IEnumerator runs as a coroutine.
-		internal static void Call( MonoBehaviour target, string message, object argument = null )
+		// A physics message names its parameter's type: Unity ignores a handler whose parameter is of another.
+		internal static void Call( MonoBehaviour target, string message, object argument = null, Type parameterType = null )
 		{
 			MethodInfo method = target.GetType().GetMethod( message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance );
 			if ( method == null )
 				return;
+			if ( parameterType != null && method.GetParameters().Length == 1 && method.GetParameters()[ 0 ].ParameterType != parameterType )
+			{
+				Debug.Log( "Script error: " + message + ". This message parameter has to be of type: " + parameterType.Name + ". The message will be ignored." );
+				return;
+			}
 			IEnumerator routine = method.Invoke( target, method.GetParameters().Length == 0 ? null : new[] { argument } ) as IEnumerator;
 			if ( routine != null )
 				StartCoroutine( target, routine );
