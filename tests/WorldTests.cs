@@ -23,10 +23,17 @@ public class WorldTests : LevelTest
 		Frames( 3 );
 		Assert.Equal( -0.5f, emu.EmuSpeed );
 		Assert.True( Get<Animation>( "BlueyAIPREFABMesh" ).IsPlaying( "Walk" ) );
+		// It turns its local z toward the car, so walking along -z takes it away.
+		Frames( 1000 );
+		Assert.True( Vector3.Distance( emu.transform.position, Find( "Car" ).transform.position ) > 150 );
 		Get<GARROVIAVehicleManager>( "VehicleManager" ).vehicleActive = false;
-		Frames( 60 );
+		Frames( 110 );
 		Assert.Equal( -1.5f, emu.EmuSpeed );
 		Assert.True( Get<Animation>( "BlueyAIPREFABMesh" ).IsPlaying( "Run" ) );
+		// Running, it turns each frame toward its flight heading of 12 degrees; how soon depends on the random run lengths.
+		for ( int i = 0; i < 400 && emu.transform.eulerAngles.y > 30; i++ )
+			Frames( 1 );
+		Assert.InRange( emu.transform.eulerAngles.y, 0, 30 );
 	}
 
 	[Theory]
@@ -44,7 +51,7 @@ public class WorldTests : LevelTest
 			Frames( 1 );
 			Assert.InRange( emu.rigidbody.velocity.z - before, -1.0001f, 1.0001f );
 		}
-		Assert.Equal( speed, emu.rigidbody.velocity.z, 2 );
+		Assert.Equal( speed, ( Quaternion.Inverse( emu.transform.rotation ) * emu.rigidbody.velocity ).z, 2 );
 		Frames( 400 );
 		Assert.Contains( logged, Printed() );
 		if ( logged == "CautiousWalk" )
@@ -74,10 +81,11 @@ public class WorldTests : LevelTest
 		Load( 0 );
 		Frames( 1 );
 		Assert.False( Get<Renderer>( "TurnaroundTrigger" ).enabled );
+		float aiYaw = Find( "BlueyAIPREFAB" ).transform.eulerAngles.y;
 		Touch( "TurnaroundTrigger", "BlueyPREFAB" );
 		Touch( "TurnaroundTrigger", "BlueyAIPREFAB" );
 		Assert.Equal( 120, Find( "BlueyPREFAB" ).transform.eulerAngles.y, 3 );
-		Assert.Equal( 120, Find( "BlueyAIPREFAB" ).transform.eulerAngles.y, 3 );
+		Assert.Equal( ( aiYaw + 120 ) % 360, Find( "BlueyAIPREFAB" ).transform.eulerAngles.y, 3 );
 
 		GameObject clone = (GameObject)Object.Instantiate( Find( "BlueyPREFAB" ), Vector3.zero, Quaternion.identity );
 		Touch( "TurnaroundTrigger", clone.name );

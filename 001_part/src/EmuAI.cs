@@ -27,6 +27,7 @@ public class EmuAI : MonoBehaviour {
 	// Emu Rotation Speed
 	public System.Single rotationSpeed = 5.0F;
 	private System.Single FlightAngle = 0.0F;
+	private bool refreshing = false;
 	
     // Emu Boundary Things
     public float maxVelocityChange = 1.0F;
@@ -58,11 +59,15 @@ public class EmuAI : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Re-picks the threat every LoopTime seconds and never exits, so each extra call adds another
-	/// loop running alongside the rest.
+	/// Re-picks the threat every LoopTime seconds and never exits; a later call ends at once, so
+	/// only one loop runs.
 	/// </summary>
 	public IEnumerator GoBlueyGo()
 	{
+		if(refreshing)
+			yield break;
+		refreshing = true;
+		
 		while(true)
 		{
 			if(Car.vehicleActive == true)
@@ -122,7 +127,7 @@ public class EmuAI : MonoBehaviour {
 			// The distance comes from ImmediateThreat, while the facing direction below is taken
 			// from CarThreat.
 			System.Single distanceFromThreat = Vector3.Distance(ImmediateThreat.transform.position, transform.position);
-			Vector3 ImmediateThreatDirection = CarThreat.transform.position - transform.position * -1;
+			Vector3 ImmediateThreatDirection = CarThreat.transform.position - transform.position;
 			
 			Quaternion targetRotate = Quaternion.LookRotation (ImmediateThreatDirection.normalized);    
 			
@@ -130,7 +135,7 @@ public class EmuAI : MonoBehaviour {
 			System.Single yRotation = Mathf.Min (rotationSpeed * Time.deltaTime, 1);
 			
 			// Interpolate between current and calculated rotations
-			transform.rotation = Quaternion.Lerp (transform.rotation, targetRotate, yRotation * -1);
+			transform.rotation = Quaternion.Lerp (transform.rotation, targetRotate, yRotation);
 			
 			// The three range checks read the same distance but run one frame apart, and a new
 			// behaviour coroutine starts on each pass without stopping earlier ones.
@@ -146,8 +151,8 @@ public class EmuAI : MonoBehaviour {
 			{
 				StartCoroutine(KeepYourEyesOpenBluey());
 			}
-			// FlightAngle is set every pass whatever the distance, so by the time RunBluey reads
-			// it the value is 120 after the first loop.
+			// FlightAngle is set every pass whatever the distance; RunBluey reads it as it starts,
+			// so it always turns toward 12.
 			FlightAngle = 12;
 			
 			yield return null;
@@ -168,19 +173,20 @@ public class EmuAI : MonoBehaviour {
 		System.Single RotationSpeed = 2.0F;
 		
 		Quaternion targetRotate = Quaternion.Euler(0, FlightAngle, 0);
-        transform.rotation = Quaternion.Slerp (transform.rotation, targetRotate, Time.deltaTime * RotationSpeed);
 		
 		// Speeds are negated, so a positive RunSpeed moves the emu along its local -z.
 		EmuSpeed = RunSpeed * -1;
 		
 		animation.animation.CrossFade("Run", Random.Range(0.5F, 0.8F));
 		
-        // Running lasts between 0.1 and 6 times the Run clip length.
-        yield return new WaitForSeconds(animation.animation["Run"].length  * Random.Range(0.1F, 6.0F));
+        // Running lasts between 0.1 and 6 times the Run clip length, turning toward FlightAngle each frame.
+        for (System.Single runTime = animation.animation["Run"].length  * Random.Range(0.1F, 6.0F); runTime > 0; runTime -= Time.deltaTime) {
+            transform.rotation = Quaternion.Slerp (transform.rotation, targetRotate, Time.deltaTime * RotationSpeed);
+            yield return null;
+        }
 		Debug.Log("Run");
 		
 		yield return null;
-		// Every finished run starts another GoBlueyGo loop.
 		StartCoroutine(GoBlueyGo());
 	}
 
@@ -204,7 +210,6 @@ public class EmuAI : MonoBehaviour {
         yield return new WaitForSeconds(animation.animation["Stretch"].length);
 		Debug.Log("Stretch");
 		
-		// Like RunBluey, this adds another threat-refresh loop each time it finishes.
 		StartCoroutine(GoBlueyGo());
     }
 	
