@@ -94,12 +94,13 @@ namespace UnityEngine
 			MethodInfo method = target.GetType().GetMethod( message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance );
 			if ( method == null )
 				return;
-			if ( parameterType != null && method.GetParameters().Length == 1 && method.GetParameters()[ 0 ].ParameterType != parameterType )
+			ParameterInfo[] parameters = method.GetParameters();
+			if ( parameterType != null && parameters.Length == 1 && parameters[ 0 ].ParameterType != parameterType )
 			{
 				Debug.Log( "Script error: " + message + ". This message parameter has to be of type: " + parameterType.Name + ". The message will be ignored." );
 				return;
 			}
-			IEnumerator routine = method.Invoke( target, method.GetParameters().Length == 0 ? null : new[] { argument } ) as IEnumerator;
+			IEnumerator routine = method.Invoke( target, parameters.Length == 0 ? null : new[] { argument } ) as IEnumerator;
 			if ( routine != null )
 				StartCoroutine( target, routine );
 		}
