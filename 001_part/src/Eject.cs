@@ -15,18 +15,14 @@ public class Eject : MonoBehaviour
 	public GameObject TriggerZone;
 	public Car Engine;
 	public GUIText Ejectinstructions;
-	private bool vehicleActive = false;
+	private bool walkerActive = false;
 	public void Update()
 	{
 		if(Input.GetKeyUp("o"))
 		{
-			Rigidbody rigidbody = (Rigidbody)this.Car.gameObject.GetComponent(typeof(Rigidbody));
-
-			// vehicleActive true means the walker is active, so this branch switches control to
-			// the car.
-			if(vehicleActive)
+			if(walkerActive)
 			{
-				vehicleActive = false;
+				walkerActive = false;
 
 				((Camera)FPSMouselookCam.GetComponent(typeof(Camera))).enabled = false;
 				((MouseLook)FPSMouselookCam.GetComponent("MouseLook")).enabled = false;
@@ -41,7 +37,7 @@ public class Eject : MonoBehaviour
 				((MouseLook)FPWalker.GetComponent("MouseLook")).rotationX = this.Car.transform.eulerAngles.y;
 			}else
 			{
-				vehicleActive = true;
+				walkerActive = true;
 
 				((Camera)FPSMouselookCam.GetComponent(typeof(Camera))).enabled = true;
 				((MouseLook)FPSMouselookCam.GetComponent("MouseLook")).enabled = true;
@@ -59,7 +55,7 @@ public class Eject : MonoBehaviour
 				Ejectinstructions.active = true;
 				Engine.enabled = false;
 				// Sleeping stops leftover velocity from moving the car once the engine is off.
-				rigidbody.rigidbody.Sleep();
+				Car.rigidbody.Sleep();
 			}
 		}
 	}

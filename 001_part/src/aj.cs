@@ -17,21 +17,20 @@ public class aj : MonoBehaviour
 	{
 		// Car sleeps below 0.5 speed, letting it settle at rest.
 		Car.rigidbody.sleepVelocity = 0.5f;
-		var rigidbody = this.Car.gameObject.GetComponent(typeof(Rigidbody));
-		rigidbody.rigidbody.Sleep();
+		Car.rigidbody.Sleep();
 	}
-	public void OnTriggerEnter(Collider @object)
+	public void OnTriggerEnter(Collider other)
 	{
 		// Only objects tagged Player toggle the prompt; other colliders are ignored.
-		if(((Component)@object).transform.CompareTag("Player"))
+		if(other.transform.CompareTag("Player"))
 		{
 			Debug.Log("InZone");
 			instructions.active = true;
 		}
 	}
-	public void OnTriggerExit(Collider @object)
+	public void OnTriggerExit(Collider other)
 	{
-		if(((Component)@object).transform.CompareTag("Player"))
+		if(other.transform.CompareTag("Player"))
 		{
 			Debug.Log("OutZone");
 			instructions.active = false;
