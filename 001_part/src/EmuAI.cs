@@ -17,16 +17,16 @@ public class EmuAI : MonoBehaviour {
 	public float gravity = 10.0F;
 	
 	// Emu Threats
-	public System.Single dangerRange = 80.0F;
-	public System.Single MinordangerRange = 120.0F;
+	public float dangerRange = 80.0F;
+	public float MinordangerRange = 120.0F;
 	public Transform PlayerThreat;
 	public Transform CarThreat;
 	private Transform ImmediateThreat;
-	public System.Single LoopTime = 1.0F;
+	public float LoopTime = 1.0F;
 	
 	// Emu Rotation Speed
-	public System.Single rotationSpeed = 5.0F;
-	private System.Single FlightAngle = 0.0F;
+	public float rotationSpeed = 5.0F;
+	private float FlightAngle = 0.0F;
 	private bool refreshing = false;
 	
     // Emu Boundary Things
@@ -121,21 +121,21 @@ public class EmuAI : MonoBehaviour {
 	
 		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
 		
-		animation.animation.wrapMode = WrapMode.Loop;
+		animation.wrapMode = WrapMode.Loop;
 		
         while (true) {
 			// The distance comes from ImmediateThreat, while the facing direction below is taken
 			// from CarThreat.
-			System.Single distanceFromThreat = Vector3.Distance(ImmediateThreat.transform.position, transform.position);
-			Vector3 ImmediateThreatDirection = CarThreat.transform.position - transform.position;
+			float distanceFromThreat = Vector3.Distance(ImmediateThreat.position, transform.position);
+			Vector3 ImmediateThreatDirection = CarThreat.position - transform.position;
 			
 			Quaternion targetRotate = Quaternion.LookRotation (ImmediateThreatDirection.normalized);    
 			
-			// Calculate the planned rotations around the Y axis
-			System.Single yRotation = Mathf.Min (rotationSpeed * Time.deltaTime, 1);
+			// The share of the turn toward the threat made on this pass
+			float turnFraction = Mathf.Min (rotationSpeed * Time.deltaTime, 1);
 			
 			// Interpolate between current and calculated rotations
-			transform.rotation = Quaternion.Lerp (transform.rotation, targetRotate, yRotation);
+			transform.rotation = Quaternion.Lerp (transform.rotation, targetRotate, turnFraction);
 			
 			// The three range checks read the same distance but run one frame apart, and a new
 			// behaviour coroutine starts on each pass without stopping earlier ones.
@@ -170,17 +170,17 @@ public class EmuAI : MonoBehaviour {
     public IEnumerator RunBluey() {
 	
 		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
-		System.Single RotationSpeed = 2.0F;
+		float RotationSpeed = 2.0F;
 		
 		Quaternion targetRotate = Quaternion.Euler(0, FlightAngle, 0);
 		
 		// Speeds are negated, so a positive RunSpeed moves the emu along its local -z.
 		EmuSpeed = RunSpeed * -1;
 		
-		animation.animation.CrossFade("Run", Random.Range(0.5F, 0.8F));
+		animation.CrossFade("Run", Random.Range(0.5F, 0.8F));
 		
         // Running lasts between 0.1 and 6 times the Run clip length, turning toward FlightAngle each frame.
-        for (System.Single runTime = animation.animation["Run"].length  * Random.Range(0.1F, 6.0F); runTime > 0; runTime -= Time.deltaTime) {
+        for (float runTime = animation["Run"].length  * Random.Range(0.1F, 6.0F); runTime > 0; runTime -= Time.deltaTime) {
             transform.rotation = Quaternion.Slerp (transform.rotation, targetRotate, Time.deltaTime * RotationSpeed);
             yield return null;
         }
@@ -197,17 +197,17 @@ public class EmuAI : MonoBehaviour {
 		FlightAngle = 180;
 		EmuSpeed = WalkSlowSpeed * -1;
 		
-		animation.animation.CrossFade("CautiousWalk", Random.Range(0.5F, 2.5F));
+		animation.CrossFade("CautiousWalk", Random.Range(0.5F, 2.5F));
 		
-        yield return new WaitForSeconds(animation.animation["CautiousWalk"].length);
+        yield return new WaitForSeconds(animation["CautiousWalk"].length);
 		// StretchSpeed of 0 makes the emu stand still during the stretch.
 		EmuSpeed = StretchSpeed;
 		
 		Debug.Log("CautiousWalk");
 		
-		animation.animation.CrossFade("Stretch", 0.2F);
+		animation.CrossFade("Stretch", 0.2F);
 		
-        yield return new WaitForSeconds(animation.animation["Stretch"].length);
+        yield return new WaitForSeconds(animation["Stretch"].length);
 		Debug.Log("Stretch");
 		
 		StartCoroutine(GoBlueyGo());
@@ -219,9 +219,9 @@ public class EmuAI : MonoBehaviour {
 		
 		EmuSpeed = WalkSpeed * -1;
 		
-		animation.animation.CrossFade("Walk", Random.Range(0.5F, 2.5F)); 
+		animation.CrossFade("Walk", Random.Range(0.5F, 2.5F)); 
 		
-        yield return new WaitForSeconds(animation.animation["Walk"].length);
+        yield return new WaitForSeconds(animation["Walk"].length);
 		Debug.Log("Walk");
     }
 }

@@ -66,7 +66,7 @@ public class EmuAnimations : MonoBehaviour {
 		Animation animation = (Animation)GetComponentInChildren(typeof(Animation));
 		
 		// Loop wrap keeps each clip cycling for the full wait, which can exceed its length.
-		animation.animation.wrapMode = WrapMode.Loop;
+		animation.wrapMode = WrapMode.Loop;
 		
         while (true) {
 			
@@ -74,10 +74,10 @@ public class EmuAnimations : MonoBehaviour {
 			{
 				EmuSpeed = RunSpeed * -1;
 				
-				animation.animation.CrossFade("Run", Random.Range(0.5F, 0.8F));
+				animation.CrossFade("Run", Random.Range(0.5F, 0.8F));
 				
 				// Run length is randomised between 0.1 and 6 clip lengths.
-				yield return new WaitForSeconds(animation.animation["Run"].length  * Random.Range(0.1F, 6.0F));
+				yield return new WaitForSeconds(animation["Run"].length  * Random.Range(0.1F, 6.0F));
 				Debug.Log("Run");
 			}
 			
@@ -85,9 +85,9 @@ public class EmuAnimations : MonoBehaviour {
 			{
 				EmuSpeed = WalkSpeed * -1;
 				
-				animation.animation.CrossFade("Walk", Random.Range(0.5F, 2.5F)); 
+				animation.CrossFade("Walk", Random.Range(0.5F, 2.5F)); 
 				
-				yield return new WaitForSeconds(animation.animation["Walk"].length);
+				yield return new WaitForSeconds(animation["Walk"].length);
 				Debug.Log("Walk");
 			}
 	
@@ -95,9 +95,9 @@ public class EmuAnimations : MonoBehaviour {
 			{
 				EmuSpeed = WalkSlowSpeed * -1;
 				
-				animation.animation.CrossFade("CautiousWalk", Random.Range(0.5F, 2.5F));
+				animation.CrossFade("CautiousWalk", Random.Range(0.5F, 2.5F));
 				
-				yield return new WaitForSeconds(animation.animation["CautiousWalk"].length);
+				yield return new WaitForSeconds(animation["CautiousWalk"].length);
 			}
 			
 			// Stretch
@@ -106,9 +106,9 @@ public class EmuAnimations : MonoBehaviour {
 				
 				Debug.Log("CautiousWalk");
 				
-				animation.animation.CrossFade("Stretch", 0.2F);
+				animation.CrossFade("Stretch", 0.2F);
 				
-				yield return new WaitForSeconds(animation.animation["Stretch"].length);
+				yield return new WaitForSeconds(animation["Stretch"].length);
 				Debug.Log("Stretch");
 			}
 		}
