@@ -92,8 +92,8 @@ public class Car : MonoBehaviour
 	{
 		int groundedWheels = 0;
 
-		float f = 0;
-		float f2 = 0;
+		float sidewaysSlip = 0;
+		float forwardSlip = 0;
 
 		foreach ( Wheel wheel in wheels )
 		{
@@ -104,8 +104,8 @@ public class Car : MonoBehaviour
 
 				WheelCollider wheelCollider = (WheelCollider)wheel.collider;
 				wheelCollider.GetGroundHit( out hit );
-				f += hit.sidewaysSlip;
-				f2 += hit.forwardSlip;
+				sidewaysSlip += hit.sidewaysSlip;
+				forwardSlip += hit.forwardSlip;
 			}
 		}
 
@@ -113,15 +113,15 @@ public class Car : MonoBehaviour
 		// smoothed slip decays toward zero.
 		if ( groundedWheels != 0 )
 		{
-			f /= groundedWheels;
-			f2 /= groundedWheels;
+			sidewaysSlip /= groundedWheels;
+			forwardSlip /= groundedWheels;
 		}
 
 		// In FixedUpdate deltaTime is the fixed step, so a 0.02 step gives a blend of 0.1 per
 		// step.
 		float t = Time.deltaTime * 5;
-		smoothSidewaysSlip = Mathf.Lerp( smoothSidewaysSlip, f, t );
-		smoothForwardSlip = Mathf.Lerp( smoothForwardSlip, f2, t );
+		smoothSidewaysSlip = Mathf.Lerp( smoothSidewaysSlip, sidewaysSlip, t );
+		smoothForwardSlip = Mathf.Lerp( smoothForwardSlip, forwardSlip, t );
 		if ( groundedWheels != 0 )
 		{
 			Vector3 pressureVector = new Vector3( 0, 0, 0 );

@@ -90,28 +90,24 @@ public class Wheel : MonoBehaviour
 			slipStiffness = 1 / ( slip * 10 + 1 );
 			slipStiffness = Mathf.Clamp01( slipStiffness );
 
-			float value = slipStiffness;
 			// WheelFrictionCurve is a struct, so it must be copied, changed and assigned back.
 			WheelFrictionCurve forwardFriction = wheelCollider.forwardFriction;
-			forwardFriction.stiffness = value;
+			forwardFriction.stiffness = slipStiffness;
 			wheelCollider.forwardFriction = forwardFriction;
 
 			// Sideways grip falls with the fourth power, so 0.29 gives about 0.007.
-			value = Mathf.Pow( slipStiffness, 4 );
 			WheelFrictionCurve sidewaysFriction = wheelCollider.sidewaysFriction;
-			sidewaysFriction.stiffness = value;
+			sidewaysFriction.stiffness = Mathf.Pow( slipStiffness, 4 );
 			wheelCollider.sidewaysFriction = sidewaysFriction;
 		}
 		else
 		{
-			float value1 = 1;
 			WheelFrictionCurve forwardFriction = wheelCollider.forwardFriction;
-			forwardFriction.stiffness = value1;
+			forwardFriction.stiffness = 1;
 			wheelCollider.forwardFriction = forwardFriction;
 
-			float value2 = 1;
 			WheelFrictionCurve sidewaysFriction = wheelCollider.sidewaysFriction;
-			sidewaysFriction.stiffness = value2;
+			sidewaysFriction.stiffness = 1;
 			wheelCollider.sidewaysFriction = sidewaysFriction;
 		}
 
